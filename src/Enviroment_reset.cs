@@ -12,6 +12,9 @@ public class Enviroment_reset : MonoBehaviour
 
     public void ResetEnvironment()
     {
+        logic.ForEach(button_logic => button_logic.reset());
+        buttons.ForEach(button => button.reset());
+        exit.reset();
     }
 
 }

@@ -35,7 +35,7 @@ public class Exit : MonoBehaviour
         // With no agents, 0 equals 0 and this branch runs every step without any loop work.
         if (PlayerCounter == Players.Count)
         {
-            foreach (var agentObj in Players)
+            foreach (var agentObj in new List<GameObject>(Players))
             {
                 var agent = agentObj.GetComponent<MyAgent>();
                 // SetReward replaces rather than adds, so earlier rewards for this step are
@@ -47,12 +47,10 @@ public class Exit : MonoBehaviour
     }
 
     /// <summary>
-    /// Zeroes the count and rebuilds Players, so agents already inside the trigger are not counted
-    /// until they re-enter.
+    /// Rebuilds Players; the count follows the trigger's own enter and exit events.
     /// </summary>
     public void reset()
     {
-        PlayerCounter = 0;
         Players.Clear();
         foreach (var agent in new List<MyAgent>(FindObjectsByType<MyAgent>(FindObjectsSortMode.None)))
         {

@@ -11,7 +11,7 @@ public class Exit : MonoBehaviour
     public void Start()
     { 
         // Only MyAgent objects are counted; MyAgent_nonvis agents never enter Players.
-        foreach (var agent in new List<MyAgent>(FindObjectsByType<MyAgent>(FindObjectsSortMode.None)))
+        foreach (var agent in FindObjectsByType<MyAgent>(FindObjectsSortMode.None))
         {
             Players.Add(agent.gameObject);
         }
@@ -52,7 +52,7 @@ public class Exit : MonoBehaviour
     public void reset()
     {
         Players.Clear();
-        foreach (var agent in new List<MyAgent>(FindObjectsByType<MyAgent>(FindObjectsSortMode.None)))
+        foreach (var agent in FindObjectsByType<MyAgent>(FindObjectsSortMode.None))
         {
             Players.Add(agent.gameObject);
         }

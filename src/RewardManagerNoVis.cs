@@ -58,8 +58,8 @@ public class RewardManagerNoVis : MonoBehaviour
         // completeReward is computed above but never added to the agents here.
         foreach (var agent in agents)
         {
-            Vector3 agent_pos = agent.gameObject.transform.position;
-            Vector3 button1_pos = button1.gameObject.transform.position;
+            Vector3 agent_pos = agent.transform.position;
+            Vector3 button1_pos = button1.transform.position;
             // Flat distance on x and z, at least 1, so the shaping reward is at most 50; at 10
             // units it is 5.
             float distance = Mathf.Max(Vector2.Distance(new Vector2(agent_pos.x, agent_pos.z), new Vector2(button1_pos.x, button1_pos.z)), 1.0f);
